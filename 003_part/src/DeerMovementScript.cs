@@ -18,7 +18,7 @@ public class DeerMovementScript : MonoBehaviour {
 	public bool canAttack;
 	[HideInInspector]
 	public bool deersAlerted;
-	GameObject bloodSplatter;
+	public GameObject bloodSplatter;
 	// Use this for initialization
 	void Start () {
 		if(canMove){

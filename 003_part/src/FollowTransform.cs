@@ -6,7 +6,7 @@ public class FollowTransform : MonoBehaviour {
 	public bool faceForward;
 	Transform thisTransform;
 	void Start () {
-	
+		thisTransform = transform;
 	}
 
 	public void SetTarget(Transform obj){
@@ -18,8 +18,6 @@ public class FollowTransform : MonoBehaviour {
 
 	void Update () {
 
-		// thisTransform is never assigned in the shown code, so this block is skipped and nothing
-		// follows the target.
 		if(thisTransform != null){
 
 			thisTransform.position = targetTransform.position;

@@ -51,6 +51,7 @@ public class MainMenuScript : MonoBehaviour
 		GameObject.Find("MoreButton").GetComponent<DialogButton>().TouchDown_Click_Event+=moreButton_OnClickListener;
 		GameObject.Find("RateUsButton").GetComponent<DialogButton>().TouchDown_Click_Event += RateusButton_OnClickListener;
 		GameObject.Find("FBlike").GetComponent<DialogButton>().TouchDown_Click_Event += fblikeButton_OnClickListener;
+		GameObject.Find("StoreButton").GetComponent<DialogButton>().TouchDown_Click_Event += storeButton_OnClickListener;
 
 		lockedMissionDialog = GameObject.Find ("LockedMissionDialog");
 

@@ -9,4 +9,5 @@ public class StartGame : MonoBehaviour {
 		// with no receiver it logs an error, because the default option requires one.
 		gameObject.SendMessage("SyncLoadLevel","newmainmenu");
 	}
+	void SyncLoadLevel (string level) { Application.LoadLevel(level); }
 }

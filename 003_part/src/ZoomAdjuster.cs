@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class ZoomAdjuster : MonoBehaviour {
-	private bool isZoom;
+	public bool isZoom;
 	private bool isZooming;
 	private Rect zoomAdjustRect;
 	public Texture2D zoomAdjuster;
