@@ -12,14 +12,6 @@ public class ConsoliAds
     /// <summary>Never raised: no rewarded video is shown.</summary>
     public static event Action onRewardedVideoAdShownEvent;
     public void LogScreen(string name) => Debug.Log("ConsoliAds.LogScreen: " + name);
-
-    // Calls each handler but those of destroyed objects (left over from an earlier scene).
-    internal static void Raise(Action handlers)
-    {
-        if (handlers == null) return;
-        foreach (Action a in handlers.GetInvocationList())
-            if (!(a.Target is UnityEngine.Object o) || o) a();
-    }
 }
 
 public static class ConsoliPELDERIXUtills
@@ -57,7 +49,7 @@ public static class GooglePlayCenterWrapper
     public static void beginSignIn()
     {
         Debug.Log("GooglePlay: beginSignIn (no service: failed)");
-        ConsoliAds.Raise(onSignInFailedEvent);
+        onSignInFailedEvent?.Invoke();
     }
 
     public static void showLeaderboard(string id) => Debug.Log("GooglePlay: showLeaderboard " + id + " (not shown)");

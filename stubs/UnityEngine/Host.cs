@@ -87,7 +87,7 @@ namespace UnityEngine
         /// <summary>Clears the scene, time, input, screen, platform, records and prefs in memory.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in scene.ToArray()) go.destroyed = true;
+            foreach (GameObject go in scene.ToArray()) { go.destroyed = true; go.components.ForEach(c => c.destroyed = true); }
             scene.Clear();
             coroutines.Clear();
             destroys.Clear();
