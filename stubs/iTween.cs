@@ -19,7 +19,7 @@ public class iTween : MonoBehaviour
     float time, elapsed;
     EaseType ease;
     GameObject target;
-    bool done;
+    internal bool done;      // finished or stopped: a new tween does not take it over
 
     public static Hashtable Hash(params object[] args)
     {
@@ -109,7 +109,7 @@ public class iTweenEvent : MonoBehaviour
 
     public void Stop()
     {
-        if (tween) { tween.isRunning = false; Destroy(tween); }
+        if (tween) { tween.done = true; Destroy(tween); }
         tween = null;
     }
 }
