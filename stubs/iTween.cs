@@ -98,19 +98,18 @@ public class iTweenEvent : MonoBehaviour
     public string pathName;
     public float time = 1f;
     bool played;
-    iTween tween;
 
     void Update()
     {
         if (!playAutomatically || played) return;
         played = true;
-        tween = iTween.MovePath(gameObject, iTweenPath.GetPath(pathName), time);
+        iTween.MovePath(gameObject, iTweenPath.GetPath(pathName), time);
     }
 
+    /// <summary>Ends the moves running on its object.</summary>
     public void Stop()
     {
-        if (tween) { tween.done = true; Destroy(tween); }
-        tween = null;
+        foreach (iTween t in GetComponents<iTween>()) { t.done = true; Destroy(t); }
     }
 }
 

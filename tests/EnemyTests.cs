@@ -229,9 +229,9 @@ public class EnemyTests : EngineTest
 
         GameConstants.isSlowMotionBullet = true;
         Host.Frame();
-        var at = g[0].transform.position;
+        var at = g.Select(x => x.transform.position).ToArray();
         Host.Run(1f);
-        Near(at, g[0].transform.position);
+        for (int i = 0; i < 5; i++) Near(at[i], g[i].transform.position);
         Assert.True(Anim(g[0]).speed == 0.2f && !Anim(g[4]).applyRootMotion);
         l.KillAllGangster();
         Assert.All(g, x => Assert.True(Anim(x).GetBool("Death") && !Anim(x).GetBool("Run")));
