@@ -6,7 +6,7 @@ public class StartGame : MonoBehaviour {
 	void Start () {
 	
 		// SendMessage reaches every component on this GameObject that has a SyncLoadLevel method;
-		// with no receiver it logs an error, because the default option requires one.
+		// StartGame's own loads the level.
 		gameObject.SendMessage("SyncLoadLevel","newmainmenu");
 	}
 	void SyncLoadLevel (string level) { Application.LoadLevel(level); }
