@@ -105,6 +105,9 @@ public class MissionTests : EngineTest
         Assert.True(GameConstants.isGameOver);
         Host.Run(2f);
         Assert.Equal(120, fps.ss);
+        fps = Player();
+        Host.Run(2.5f);
+        Assert.Equal(118, fps.ss);
         Assert.Empty(Host.errors);
     }
 }

@@ -16,7 +16,6 @@ public class WeaponUpgradeTests : EngineTest
         PlayerPrefs.SetInt("SelectedGun", gun);
         PlayerPrefs.SetInt("totalcash", cash);
         screen = Make<NewWeaponSelectionScript>("Screen");
-        screen.currentGun = gun;
         screen.upgradeNotCashdialog = new Sprite(null);
         Make<AudioSource>("btnClickSound");
         Make<AudioSource>("UpgradeBtnClickSound");

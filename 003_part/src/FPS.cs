@@ -15,6 +15,7 @@ public class FPS : MonoBehaviour {
 	bool shaking;
 
 	void Start () {
+		GameConstants.isGameOver = false;
 		ss = LevelSelection.timeSeconds[GameConstants.levelNo-1];
 	}
 

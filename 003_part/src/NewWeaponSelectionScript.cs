@@ -4,8 +4,8 @@ using UnityEngine;
 /// Screen script of the weapon selection scene.
 /// </summary>
 public class NewWeaponSelectionScript : MonoBehaviour {
-	// The gun on show, numbered from 1.
-	public int currentGun = 1;
+	// The gun on show, numbered from 1: the saved "SelectedGun", chosen on another screen.
+	public int currentGun { get { return PlayerPrefs.GetInt("SelectedGun",1); } }
 	// Shown on "NotEnoughCashDialog" when an upgrade costs more than the saved cash.
 	public Sprite upgradeNotCashdialog;
 
