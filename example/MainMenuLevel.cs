@@ -15,7 +15,7 @@ public static class MainMenuLevel
         Obj("text_total_rank", null, 3, 2.8f).AddComponent<TextMesh>();
         GameObject loading = Obj("LoadingBackground");
         Obj("AdMob");
-        Obj("LockedMissionDialog");
+        Button("OkButton", Obj("LockedMissionDialog").transform, 0, -1);
 
         // SceneSwitcher comes first, so its Start shows one screen before the screens' scripts start.
         SceneSwitcher s = Obj("SceneSwitcher").AddComponent<SceneSwitcher>();
@@ -37,6 +37,11 @@ public static class MainMenuLevel
         Button("button_likeit", rating, -2, 1.8f);
         Button("button_notnow", rating, 0, 1.8f);
         Button("button_bug", rating, 2, 1.8f);
+
+        // Mission 1 is always unlocked; mission 2 is locked until "l1m2" is saved as 1.
+        Transform levels = s.LevelSelectionScene.transform;
+        for (int i = 1; i <= 2; i++) Button("Mission" + i, levels, 3 * i - 4.5f, 0.5f, i).tag = "Button";
+        Button("StartButton", levels, 0, -2.7f);
 
         Transform shop = s.WeaponSelectionScene.transform;
         WeaponSelectionScript w = shop.gameObject.AddComponent<WeaponSelectionScript>();

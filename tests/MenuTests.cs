@@ -119,6 +119,34 @@ public class MenuTests : MenuTest
     }
 
     [Fact]
+    public void J7_LevelSelectionLockedDialogHighlightAndStart()
+    {
+        Start();
+        Click("PlayButton");
+        DialogButton[] m = { GameObject.Find("Mission1").GetComponent<DialogButton>(), GameObject.Find("Mission2").GetComponent<DialogButton>() };
+        foreach (DialogButton b in m) (b.hasTexture, b.texture1, b.texture2) = (true, new Sprite(null), new Sprite(null));
+        Sprite Shown(DialogButton b) => b.GetComponent<SpriteRenderer>().sprite;
+        GameConstants.levelNo = 5;
+        Click("Mission1");
+        Assert.Equal(1, GameConstants.levelNo);
+        Assert.Same(m[0].texture2, Shown(m[0]));
+
+        Click("Mission2");
+        Assert.True(On("LockedMissionDialog"));
+        Assert.False(Enabled("Mission1") || Enabled("Mission2"));
+        Click("OkButton");
+        Assert.False(On("LockedMissionDialog"));
+        Assert.True(Enabled("Mission1") && Enabled("Mission2"));
+
+        PlayerPrefs.SetInt("l1m2", 1);
+        Click("Mission2");
+        Assert.Equal((m[0].texture1, m[1].texture2), (Shown(m[0]), Shown(m[1])));
+        Click("StartButton");
+        Assert.Equal(("Level1_Talvonor", "WeaponSelectionScene"), (PlayerPrefs.GetString("selectedLevel"), Host.level));
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
     public void J9_OffersScreenTextsAndBack()
     {
         Start();

@@ -53,7 +53,27 @@ public class MainMenuScript : MonoBehaviour
 		GameObject.Find("FBlike").GetComponent<DialogButton>().TouchDown_Click_Event += fblikeButton_OnClickListener;
 		GameObject.Find("StoreButton").GetComponent<DialogButton>().TouchDown_Click_Event += storeButton_OnClickListener;
 
+		// SceneSwitcher has hidden the level selection screen, where Find can't reach it, so its
+		// buttons are walked as its children: "StartButton" starts the game, and every other one is a
+		// mission button whose Tagging is its mission number. Mission 1, always unlocked, starts selected.
+		Transform levelSelection = sceneSwitcher.GetLevelSelectionScene().transform;
+		for(int i=0;i<levelSelection.childCount;i++){
+			DialogButton button=levelSelection.GetChild(i).GetComponent<DialogButton>();
+			if(button.name=="StartButton"){
+				button.TouchDown_Click_Event+=GameStartButton_OnClickListener;
+			}
+			else{
+				button.TouchDown_Click_Event+=missionSelectionButton_OnClickListener;
+				if(button.Tagging==1)
+					selectedMission=button.gameObject;
+			}
+		}
+
 		lockedMissionDialog = GameObject.Find ("LockedMissionDialog");
+		// Its OK button is hooked up while Find can still reach the dialog, which then stays hidden
+		// until a locked mission is clicked.
+		lockedMissionDialog.GetComponentInChildren<DialogButton>().TouchDown_Click_Event += lockedMissionOkButton_OnClickListener;
+		lockedMissionDialog.SetActive (false);
 
 		//sound
 		sound_buttonClick = (AudioClip)Resources.Load("Sound/Button Click2", typeof(AudioClip));
