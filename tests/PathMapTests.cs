@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using DradeTra;
@@ -76,6 +77,37 @@ public class PathMapTests : EngineTest
 
         Assert.False(map.SaveMap(null) || map.SaveMap("") || map.LoadMap(null) || map.LoadMap("") ||
             map.LoadMapFromText(null) || map.LoadMapFromText(""));
+        Directory.Delete(Path.GetDirectoryName(name), true);
+    }
+
+    [Fact]
+    public void J3_FilesKeepExactPositionsDropGoneLinksAndLoadAfterExistingNodes()
+    {
+        var map = new PathMap();
+        PositionNode a = N(1.25f, -0.1f), b = N(2.375f, 3), gone = N(7, 7);
+        a.AddNode(gone); a.AddNode(b); b.AddNode(gone);
+        map.AddNode(a); map.AddNode(b); map.AddNode(gone);
+        Assert.True(map.RemoveNode(2));
+        string name = TempName();
+        PathMap loaded = new PathMap(), fromText = new PathMap();
+        loaded.AddNode(N(9, 9)); fromText.AddNode(N(9, 9));
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.True(map.SaveMap(name));
+            Assert.True(loaded.LoadMap(name));
+            Assert.True(fromText.LoadMapFromText(File.ReadAllText(name + ".txt")));
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
+        Assert.DoesNotContain("\",", File.ReadAllText(name + ".txt"));
+        foreach (var m in new[] { loaded, fromText })
+        {
+            var n = m.GetAllNodes();
+            Assert.Equal(3, m.count);
+            Assert.Equal((1.25f, -0.1f, 2.375f, 3f), (n[1].position.x, n[1].position.y, n[2].position.x, n[2].position.y));
+            Assert.Equal("(9.0, 9.0):;(1.2, -0.1):2;(2.4, 3.0):1", Sig(n, 3));
+        }
         Directory.Delete(Path.GetDirectoryName(name), true);
     }
 

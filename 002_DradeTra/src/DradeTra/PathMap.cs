@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Runtime;
 using ELTADOR_MadMath;
@@ -203,10 +204,11 @@ namespace DradeTra
 
                     for (int j = 0; j < _map[i].count; j++)
                     {
+                        save[i][j] = -1;
                         for (int k = 0; k < count; k++)
                         {
                             // Skipping k == i means a node is never recorded as its own neighbour;
-                            // if no match is found, the slot keeps its default 0.
+                            // if no match is found, the slot keeps -1 and is left out of the file.
                             if (k != i)
                             {
                                 if (_map[i].GetNode(j).Equals(_map[k]))
@@ -226,19 +228,21 @@ namespace DradeTra
                 for (int j = 0; j < count; j++)
                 {
                     writer.WriteLine('\"' + "" + j + '\"' + " : {");
-                    // Writes Vector2's ToString, for example "(1.0, 2.0)"; LoadMap parses exactly
-                    // this bracketed form back.
-                    writer.WriteLine("\t" + '\"' + "position" + '\"' + " : " + _map[j].position + ",");
+                    // Writes the bracketed form, for example "(1.5, -2)", with every digit needed to read
+                    // the same floats back and a dot as the decimal separator; LoadMap parses it back.
+                    writer.WriteLine("\t" + '\"' + "position" + '\"' + " : (" + _map[j].position.x.ToString("R", CultureInfo.InvariantCulture) + ", " + _map[j].position.y.ToString("R", CultureInfo.InvariantCulture) + "),");
 
                     writer.WriteLine("\t" + '\"' + "nodes" + '\"' + " : [");
 
+                    int last = Array.FindLastIndex(save[j], id => id >= 0);
                     for (int k = 0; k < _map[j].count; k++)
                     {
+                        if (save[j][k] < 0) continue;
                         // The id is quoted, for example "id" : "3"; the loader reads the value
                         // between the second pair of quotes.
                         writer.Write("\t\t" + '\"' + "id" + '\"' + " : \"" + save[j][k] + '\"');
 
-                        if (k < _map[j].count - 1)
+                        if (k < last)
                         {
                             writer.WriteLine(",");
                         }
@@ -265,7 +269,11 @@ namespace DradeTra
                 // connections are added only after all nodes exist.
                 Array<Array<int>> save = new Array<Array<int>>();
 
-                StreamReader reader = new StreamReader(fileName + PathMap.fileExtension);
+                // Loaded nodes go after those already in the map, so the file's indices are offset by
+                // their count.
+                int first = _count;
+
+                using StreamReader reader = new StreamReader(fileName + PathMap.fileExtension);
                 while (!reader.EndOfStream)
                 {
                     string text = reader.ReadLine();
@@ -303,10 +311,9 @@ namespace DradeTra
                                     size -= aux_index;
 
                                     string aux_number = text.Substring(aux_index, size);
-                                    // float.Parse uses the current culture, so the decimal
-                                    // separator has to match the one written by Vector2's
-                                    // ToString.
-                                    float x = float.Parse(aux_number);
+                                    // Parsed with the invariant culture, as SaveMap writes a dot
+                                    // whatever the system's culture.
+                                    float x = float.Parse(aux_number, CultureInfo.InvariantCulture);
 
                                     aux_index = text.IndexOf(",");
                                     aux_index += 1;
@@ -315,7 +322,7 @@ namespace DradeTra
                                     size -= aux_index;
 
                                     aux_number = text.Substring(aux_index, size);
-                                    float y = float.Parse(aux_number);
+                                    float y = float.Parse(aux_number, CultureInfo.InvariantCulture);
 
                                     aux_pn.position = new UnityEngine.Vector2(x, y);
 
@@ -346,11 +353,11 @@ namespace DradeTra
                 // Runs after every node is loaded, so forward references such as node 0 linking to
                 // node 5 resolve. AddNode also links back and skips duplicates, so the mirrored
                 // entry in the other node's list adds nothing.
-                for (int i = 0; i < count; i++)
+                for (int i = first; i < count; i++)
                 {
-                    for (int j = 0; j < save.Get(i).count; j++)
+                    for (int j = 0; j < save.Get(i - first).count; j++)
                     {
-                        _map[i].AddNode(_map[save.Get(i).Get(j)]);
+                        _map[i].AddNode(_map[first + save.Get(i - first).Get(j)]);
                     }
                 }
 
@@ -377,6 +384,7 @@ namespace DradeTra
             if (text != null && text.Length >= 1)
             {
                 Array<Array<int>> save = new Array<Array<int>>();
+                int first = _count;
 
                 StreamReader reader = new StreamReader(GenerateStreamFromString(text));
                 while (!reader.EndOfStream)
@@ -410,7 +418,7 @@ namespace DradeTra
                                     size -= aux_index;
 
                                     string aux_number = text.Substring(aux_index, size);
-                                    float x = float.Parse(aux_number);
+                                    float x = float.Parse(aux_number, CultureInfo.InvariantCulture);
 
                                     aux_index = text.IndexOf(",");
                                     aux_index += 1;
@@ -419,7 +427,7 @@ namespace DradeTra
                                     size -= aux_index;
 
                                     aux_number = text.Substring(aux_index, size);
-                                    float y = float.Parse(aux_number);
+                                    float y = float.Parse(aux_number, CultureInfo.InvariantCulture);
 
                                     aux_pn.position = new UnityEngine.Vector2(x, y);
 
@@ -445,11 +453,11 @@ namespace DradeTra
                 }
                 reader.Close();
 
-                for (int i = 0; i < count; i++)
+                for (int i = first; i < count; i++)
                 {
-                    for (int j = 0; j < save.Get(i).count; j++)
+                    for (int j = 0; j < save.Get(i - first).count; j++)
                     {
-                        _map[i].AddNode(_map[save.Get(i).Get(j)]);
+                        _map[i].AddNode(_map[first + save.Get(i - first).Get(j)]);
                     }
                 }
 
