@@ -98,18 +98,20 @@ public class iTweenEvent : MonoBehaviour
     public string pathName;
     public float time = 1f;
     bool played;
+    iTween tween;
 
     void Update()
     {
         if (!playAutomatically || played) return;
         played = true;
-        iTween.MovePath(gameObject, iTweenPath.GetPath(pathName), time);
+        tween = iTween.MovePath(gameObject, iTweenPath.GetPath(pathName), time);
     }
 
-    /// <summary>Ends the moves running on its object.</summary>
+    /// <summary>Ends the move that this event started.</summary>
     public void Stop()
     {
-        foreach (iTween t in GetComponents<iTween>()) { t.done = true; Destroy(t); }
+        if (tween) { tween.done = true; Destroy(tween); }
+        tween = null;
     }
 }
 

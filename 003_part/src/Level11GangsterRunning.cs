@@ -123,14 +123,17 @@ public class Level11GangsterRunning : MonoBehaviour {
 			gangster2.transform.GetChild(0).GetComponent<Animator>().speed=0.2f;
 
 			gangster3.GetComponents<iTweenEvent>() [0].Stop();
+			gangster3.GetComponents<iTweenEvent>() [1].Stop();
 			gangster3.transform.GetChild(0).GetComponent<Animator>().applyRootMotion=false;
 			gangster3.transform.GetChild(0).GetComponent<Animator>().speed=0.2f;
 
 			gangster4.GetComponents<iTweenEvent>() [0].Stop();
+			gangster4.GetComponents<iTweenEvent>() [1].Stop();
 			gangster4.transform.GetChild(0).GetComponent<Animator>().applyRootMotion=false;
 			gangster4.transform.GetChild(0).GetComponent<Animator>().speed=0.2f;
 
 			gangster5.GetComponents<iTweenEvent>() [0].Stop();
+			gangster5.GetComponents<iTweenEvent>() [1].Stop();
 			gangster5.transform.GetChild(0).GetComponent<Animator>().applyRootMotion=false;
 			gangster5.transform.GetChild(0).GetComponent<Animator>().speed=0.2f;
 
