@@ -91,12 +91,14 @@ public class EnemyTests : EngineTest
         GameConstants.levelNo = 5;
         var d2 = Deer("Deer2");
         d2.AddComponent<MyExplosionScript>().explosion = new GameObject("boom");
-        var m = Herd(d2);
+        var d1 = Deer("Deer1", 2);
+        var m = Herd(d2, d1);
         m.canMove = true;
-        m.moveDeers = new[] { d2 };
-        m.movePos = new[] { Point(0, 8) };
+        m.moveDeers = new[] { d2, d1 };
+        m.movePos = new[] { Point(0, 8), Point(2, 8) };
         Host.Run(2.1f);
         Near(new Vector3(0, 0, 8), GameObject.Find("boom(Clone)").transform.position);
+        Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "boom(Clone)");
         Assert.True(Anim(d2).GetBool("Death") && !Anim(d2).GetBool("Run"));
         Assert.False(GameConstants.isGameOver);
         Host.Run(2f);

@@ -15,6 +15,7 @@ public class DeerMovementScript : MonoBehaviour {
 	public bool canMove;
 	public bool canLookTo;
 	int fleedDeersNum;
+	bool deer2Exploded;
 	public bool canAttack;
 	[HideInInspector]
 	public bool deersAlerted;
@@ -65,6 +66,10 @@ public class DeerMovementScript : MonoBehaviour {
 
 			if(GameConstants.levelNo == 5){
 
+				// Only the first finished tween blows up Deer2 and fails the mission.
+				if(deer2Exploded)
+					return;
+				deer2Exploded = true;
                 GameObject.Find("Deer2").GetComponent<MyExplosionScript>().explode();
 				GameObject.Find("Deer2").transform.GetChild(0).GetComponent<Animator>().SetBool("Run",false);
 				GameObject.Find("Deer2").transform.GetChild(0).GetComponent<Animator>().SetBool("Death",true);
