@@ -60,6 +60,20 @@ public class WeaponShopTests : MenuTest
     }
 
     [Fact]
+    public void J8_BuyAfterArrowsChargesOnlyForTheShownLockedGun()
+    {
+        WeaponSelectionScript w = Open(("totalcash", 20000));
+        Click("Weapon1");
+        w.previousButton_OnClickListener(null);
+        Click("BuyButton");
+        Assert.Equal(20000, Pref("totalcash"));
+        w.previousButton_OnClickListener(null);
+        Click("BuyButton");
+        Assert.Equal((8000, 0, 1, 2), (Pref("totalcash"), Pref("weapon1"), Pref("weapon2"), Pref("selectedWeapon")));
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
     public void J8_BackReturnsWhereItCameFromAndMoreOpensOffers()
     {
         Open(("weapon1", 1), ("weapon2", 1));

@@ -4,9 +4,9 @@ public class WeaponSelectionScript : MonoBehaviour {
 
 	private AudioClip buttonClick;
 
-	private GameObject selectButton;
+	public GameObject selectButton;
 
-	private GameObject selectedButton;
+	public GameObject selectedButton;
 
 	public enum WeaponType{L42=0,M21=1,AS50=2};
 
@@ -143,9 +143,8 @@ public class WeaponSelectionScript : MonoBehaviour {
 			}
 		}
 
-		// Power bar 0 is switched on even when index is not 0, so two bars can show until the next
-		// selection.
-		powerBarsArray[0].SetActive(true);
+		// The selected gun's power bar is switched on.
+		powerBarsArray[index].SetActive(true);
 
 		for(int i = 0;i < weaponsLabelButtons.Length;i++){
 
@@ -367,8 +366,9 @@ public class WeaponSelectionScript : MonoBehaviour {
 
 		Debug.Log("WeaponUnlockButton_OnClick");
 		
-		// With too little cash, nothing is charged and only the cost label and click sound remain.
-		if(totalCash < priceArray[index])
+		// With too little cash, or for a gun already owned, nothing is charged and only the cost
+		// label and click sound remain.
+		if(totalCash < priceArray[index] || PlayerPrefs.GetInt("weapon"+index) == 1)
 		{
 
 		}
@@ -418,9 +418,9 @@ public class WeaponSelectionScript : MonoBehaviour {
 			
 			text_Cost.text = "0";
 			
-			// lockedWeaponNum equals index, set in WeaponSelectionButton_OnClick, so the newly
-			// bought gun becomes the saved selection.
-			lastSelectedIndex = lockedWeaponNum;
+			// index is the gun shown, reached by button or arrows, so the newly bought gun becomes
+			// the saved selection.
+			lastSelectedIndex = index;
 			
 			PlayerPrefs.SetInt("selectedWeapon",lastSelectedIndex);
 
@@ -515,8 +515,7 @@ public class WeaponSelectionScript : MonoBehaviour {
 	
 	public void selectButton_OnClickListener()
 	{
-		// selectButton and selectedButton are never assigned in this class, so this throws unless
-		// they are set elsewhere.
+		// selectButton and selectedButton are set on the component in the scene.
 		selectedButton.SetActive(true);
 		selectButton.SetActive(false);
 
