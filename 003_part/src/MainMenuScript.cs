@@ -156,7 +156,6 @@ public class MainMenuScript : MonoBehaviour
 		PlayerPrefs.SetInt ("rateus", -1);
 		PlayerPrefs.Save ();
 		ratingDialog.SetActive (false);
-		PlayButtonSound ();
 
 		EnableButtons (true);
 	}

@@ -65,7 +65,8 @@ public class Missile : MonoBehaviour {
 				player.shakeHelicopter();
 			}
 			isDestroyMe = true;
-			audio.PlayOneShot(sound_headHit);
+			// Played at this spot on an object of its own, as the missile is destroyed below.
+			AudioSource.PlayClipAtPoint(sound_headHit, transform.position);
 			rigidbody.isKinematic = true;
 			if(targetEnemy){
 				targetEnemy.transform.root.SendMessage("HitMe",SendMessageOptions.DontRequireReceiver);

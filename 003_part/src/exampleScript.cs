@@ -17,6 +17,13 @@ public class exampleScript : MonoBehaviour,IGSSInAppPurchases
         GooglePlayCenterWrapper.onSignInSucceededEvent += signinSuccess;
         GooglePlayCenterWrapper.onSignInFailedEvent += signinFail;
     }
+    // The static events would otherwise keep this object and call it again after the scene unloads.
+    void OnDestroy()
+    {
+        ConsoliAds.onRewardedVideoAdShownEvent -= onRewardedVideoAdShown;
+        GooglePlayCenterWrapper.onSignInSucceededEvent -= signinSuccess;
+        GooglePlayCenterWrapper.onSignInFailedEvent -= signinFail;
+    }
     // Update is called once per frame
     void Update ()
     {

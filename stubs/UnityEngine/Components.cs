@@ -86,6 +86,15 @@ namespace UnityEngine
         public void Play() { played.Add(clip); playing = true; }
         public void Stop() { playing = false; }
         public void PlayOneShot(AudioClip clip) { played.Add(clip); }
+
+        /// <summary>Plays the clip on a new object at the position, removed once the clip has ended.</summary>
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            var go = new GameObject("One shot audio");
+            go.transform.position = position;
+            go.AddComponent<AudioSource>().PlayOneShot(clip);
+            Destroy(go, clip ? clip.length : 0f);
+        }
     }
 }
 

@@ -136,10 +136,10 @@ namespace UnityEngine
             {
                 foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
                 go.transform.parentValue?.children.Remove(go.transform);
-                foreach (Component c in go.components) c.destroyed = true;
+                foreach (Component c in go.components) { if (c is MonoBehaviour m) Call(m, "OnDestroy", null); c.destroyed = true; }
                 scene.Remove(go);
             }
-            else if (obj is Component c) c.gameObject.components.Remove(c);
+            else if (obj is Component c) { if (c is MonoBehaviour m) Call(m, "OnDestroy", null); c.gameObject.components.Remove(c); }
             obj.destroyed = true;
         }
 
