@@ -169,9 +169,9 @@ public class DialogButton : MonoBehaviour {
 		
 		// Scales x by the screen aspect over the design aspect; e.g. 960x640 design on 1920x1080:
 		// 640/960 * 1.778 = 1.185 times wider.
-		float keepRatioLocalScaleX = (((float)localScaleX) * ((float)this.DefaultScreenHeight) / ((float)this.DefaultScreenWidth) * (screenwidth / screenHeight));
+		float keepRatioLocalScaleX = localScaleX * this.DefaultScreenHeight / this.DefaultScreenWidth * (screenwidth / screenHeight);
 		// keepRatioLocalScaleY is computed but never applied; y scale stays as set.
-		float keepRatioLocalScaleY = ((float)localScaleY) * ((float)this.DefaultScreenWidth) / ((float)this.DefaultScreenHeight) * (screenwidth / screenHeight);
+		float keepRatioLocalScaleY = localScaleY * this.DefaultScreenWidth / this.DefaultScreenHeight * (screenwidth / screenHeight);
 		if (MultiresScale)
 			transform.localScale = new Vector3 (keepRatioLocalScaleX, transform.localScale.y, transform.localScale.z);
 		
@@ -179,7 +179,7 @@ public class DialogButton : MonoBehaviour {
 		if (MultiresPosition) {
 			// x position gets the same aspect factor so buttons keep their relative spot from the
 			// center.
-			float keepRatioPositionX = ((float)transform.localPosition.x) * ((float)this.DefaultScreenHeight) / ((float)this.DefaultScreenWidth) * (screenwidth / screenHeight);
+			float keepRatioPositionX = transform.localPosition.x * this.DefaultScreenHeight / this.DefaultScreenWidth * (screenwidth / screenHeight);
 			transform.localPosition = new Vector3(keepRatioPositionX,transform.localPosition.y,transform.localPosition.z);
 			}
 		

@@ -97,7 +97,7 @@ public sealed class PathMapGenerator : UnityEngine.MonoBehaviour
         _option++;
 
         // Switches between ADDING and REMOVING only.
-        if ((int)_option >= 2)
+        if (_option >= EditOption.CONNECTING)
         {
             _option = EditOption.ADDING;
         }
@@ -113,11 +113,11 @@ public sealed class PathMapGenerator : UnityEngine.MonoBehaviour
     {
         _option = _option + 1;
 
-        if ((int)_option >= 4)
+        if (_option > EditOption.DISCONNECTING)
         {
             _option = EditOption.CONNECTING;
         }else
-        if ((int)_option < 2)
+        if (_option < EditOption.CONNECTING)
         {
             _option = EditOption.CONNECTING;
         }
@@ -503,7 +503,7 @@ public sealed class PathMapGenerator : UnityEngine.MonoBehaviour
 namespace DradeTra
 {
     /// <summary>
-    /// ChangeOption and ChangeOption2 rely on these integer values 0 to 3.
+    /// ChangeOption and ChangeOption2 rely on this order.
     /// </summary>
     internal enum EditOption { ADDING, REMOVING, CONNECTING, DISCONNECTING };
 }
