@@ -43,8 +43,8 @@ public class WeaponInfoVisualScript : MonoBehaviour {
     {
         // Searches the scene every frame, so a NewWeaponSelectionScript must exist or this throws.
         // Gun numbers start at 1; any other value leaves the bars as they were.
-        int qtp = NewWeaponSelectionScript.FindObjectOfType<NewWeaponSelectionScript>().currentGun;
-        if (qtp == 1)
+        int gun = NewWeaponSelectionScript.FindObjectOfType<NewWeaponSelectionScript>().currentGun;
+        if (gun == 1)
         {
             bullets.transform.localScale = new Vector3(bulletinfo1, 1f, 1f);
             reload.transform.localScale = new Vector3(clipinfo1, 1f, 1f);
@@ -55,7 +55,7 @@ public class WeaponInfoVisualScript : MonoBehaviour {
             damage.transform.localScale = new Vector3(bulletinfo1, 1f, 1f);
             distance.transform.localScale = new Vector3(scopeinfo1, 1f, 1f);
         }
-        else if (qtp == 2)
+        else if (gun == 2)
         {
             bullets.transform.localScale = new Vector3(bulletinfo2, 1f, 1f);
             reload.transform.localScale = new Vector3(clipinfo2, 1f, 1f);
@@ -64,7 +64,7 @@ public class WeaponInfoVisualScript : MonoBehaviour {
             damage.transform.localScale = new Vector3(bulletinfo2, 1f, 1f);
             distance.transform.localScale = new Vector3(scopeinfo2, 1f, 1f);
         }
-        else if (qtp == 3)
+        else if (gun == 3)
         {
             bullets.transform.localScale = new Vector3(bulletinfo3, 1f, 1f);
             reload.transform.localScale = new Vector3(clipinfo3, 1f, 1f);

@@ -85,13 +85,13 @@ public class WeaponUpgradeScript : MonoBehaviour {
 
 		string temp = string.Empty;
 		if(selectedGun == 1){
-			temp = gun1upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+item,1) - 1].ToString()+string.Empty;
+			temp = gun1upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+item,1) - 1].ToString();
 		}
 		else if(selectedGun == 2){
-			temp =gun2upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+item,1) - 1].ToString()+string.Empty;
+			temp =gun2upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+item,1) - 1].ToString();
 		}
 		else if (selectedGun == 3) {
-			temp = gun3upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+item,1) - 1].ToString()+string.Empty;
+			temp = gun3upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+item,1) - 1].ToString();
 		}
 		return temp;
 	}
@@ -106,26 +106,26 @@ public class WeaponUpgradeScript : MonoBehaviour {
 	public void UpgradedButtonClicked(){
 		ConsoliAds.Instance.LogScreen("Weapon Upgraded");
 		if(selectedupgradedbutton == 1){
-			int low = PlayerPrefs.GetInt("totalcash");
-			int yo = 0;
+			int cash = PlayerPrefs.GetInt("totalcash");
+			int price = 0;
 			if(selectedGun == 1){
-				yo = gun1upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Bullet",1) - 1];
+				price = gun1upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Bullet",1) - 1];
 			}
 			else if(selectedGun == 2){
-				yo = gun2upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Bullet",1) - 1];
+				price = gun2upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Bullet",1) - 1];
 			}
 			else if (selectedGun == 3) {
-				yo = gun3upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Bullet",1) - 1];
+				price = gun3upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Bullet",1) - 1];
 			}
-			// At level 4 the price is 0, so this check passes even with no cash. The temp <= 3
+			// At level 4 the price is 0, so this check passes even with no cash. The level <= 3
 			// check below then skips the purchase, and only the click sound plays.
-			if (low >= yo) {
-				int temp = PlayerPrefs.GetInt("Gun" + selectedGun + "Bullet", 1);
-				if (temp <= 3) {
-					PlayerPrefs.SetInt("Gun" + selectedGun + "Bullet", temp + 1);
+			if (cash >= price) {
+				int level = PlayerPrefs.GetInt("Gun" + selectedGun + "Bullet", 1);
+				if (level <= 3) {
+					PlayerPrefs.SetInt("Gun" + selectedGun + "Bullet", level + 1);
 					// This purchase moves the part from level 3 to level 4, so the price label is
 					// replaced directly instead of being looked up again.
-					if (temp == 3)
+					if (level == 3)
 						upgradeText.text = "Maxed Out";
 					else 
 						upgradeText.text =getUpgradeText("Bullet");
@@ -166,10 +166,10 @@ public class WeaponUpgradeScript : MonoBehaviour {
 					}
 
 					print ("here");
-					// Cash is deducted only after the level and stats are saved. The earlier low
-					// >= yo check keeps the total from going below zero.
-					low = low - yo;
-					PlayerPrefs.SetInt ("totalcash", low);
+					// Cash is deducted only after the level and stats are saved. The earlier cash
+					// >= price check keeps the total from going below zero.
+					cash = cash - price;
+					PlayerPrefs.SetInt ("totalcash", cash);
 
 				}
 				GameObject.Find("UpgradeBtnClickSound").audio.Play();
@@ -181,23 +181,23 @@ public class WeaponUpgradeScript : MonoBehaviour {
                 GameObject.Find("btnClickSound").audio.Play();
 			}
 		} else if(selectedupgradedbutton == 2){
-			int low = PlayerPrefs.GetInt("totalcash");
-			int yo = 0;
+			int cash = PlayerPrefs.GetInt("totalcash");
+			int price = 0;
 			if(selectedGun == 1){
-				yo = gun1upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Clip",1) - 1];
+				price = gun1upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Clip",1) - 1];
 			}
 			else if(selectedGun == 2){
-				yo = gun2upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Clip",1) - 1];
+				price = gun2upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Clip",1) - 1];
 			}
 			else if (selectedGun == 3) {
-				yo = gun3upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Clip",1) - 1];
+				price = gun3upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Clip",1) - 1];
 			}
-			if (low >= yo) {
-				int temp = PlayerPrefs.GetInt("Gun"+selectedGun +"Clip",1);
-				if(temp <= 3)
+			if (cash >= price) {
+				int level = PlayerPrefs.GetInt("Gun"+selectedGun +"Clip",1);
+				if(level <= 3)
 				{
-					PlayerPrefs.SetInt("Gun"+selectedGun +"Clip",temp+1);
-					if(temp == 3)
+					PlayerPrefs.SetInt("Gun"+selectedGun +"Clip",level+1);
+					if(level == 3)
 						upgradeText.text = "Maxed Out";
 					else 
 						upgradeText.text =getUpgradeText("Clip");
@@ -232,8 +232,8 @@ public class WeaponUpgradeScript : MonoBehaviour {
 						gun3upgradenumber = gun3upgradenumber + 1;
 						PlayerPrefs.SetFloat("Gun3Upgrades",gun3upgradenumber);
 					}
-					low = low - yo;
-					PlayerPrefs.SetInt("totalcash",low);
+					cash = cash - price;
+					PlayerPrefs.SetInt("totalcash",cash);
 
 				}
 
@@ -244,23 +244,23 @@ public class WeaponUpgradeScript : MonoBehaviour {
                 GameObject.Find("btnClickSound").audio.Play();
 			}
 		} else if(selectedupgradedbutton == 3){
-			int low = PlayerPrefs.GetInt("totalcash");
-			int yo = 0;
+			int cash = PlayerPrefs.GetInt("totalcash");
+			int price = 0;
 			if(selectedGun == 1){
-				yo = gun1upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Scope",1) - 1];
+				price = gun1upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Scope",1) - 1];
 			}
 			else if(selectedGun == 2){
-				yo = gun2upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Scope",1) - 1];
+				price = gun2upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Scope",1) - 1];
 			}
 			else if (selectedGun == 3) {
-				yo = gun3upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Scope",1) - 1];
+				price = gun3upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Scope",1) - 1];
 			}
-			if (low >= yo) {
-				int temp = PlayerPrefs.GetInt("Gun"+selectedGun +"Scope",1);
-				if(temp <= 3)
+			if (cash >= price) {
+				int level = PlayerPrefs.GetInt("Gun"+selectedGun +"Scope",1);
+				if(level <= 3)
 				{
-					PlayerPrefs.SetInt("Gun"+selectedGun +"Scope",temp+1);
-					if(temp == 3)
+					PlayerPrefs.SetInt("Gun"+selectedGun +"Scope",level+1);
+					if(level == 3)
 						upgradeText.text = "Maxed Out";
 					else 
 						upgradeText.text =getUpgradeText("Scope");
@@ -292,8 +292,8 @@ public class WeaponUpgradeScript : MonoBehaviour {
 						gun3upgradenumber = gun3upgradenumber + 1;
 						PlayerPrefs.SetFloat("Gun3Upgrades",gun3upgradenumber);
 					}
-					low = low - yo;
-					PlayerPrefs.SetInt("totalcash",low);
+					cash = cash - price;
+					PlayerPrefs.SetInt("totalcash",cash);
 
 				}
 
@@ -305,23 +305,23 @@ public class WeaponUpgradeScript : MonoBehaviour {
 			}
 		}
 		else if(selectedupgradedbutton == 4){
-			int low = PlayerPrefs.GetInt("totalcash");
-			int yo = 0;
+			int cash = PlayerPrefs.GetInt("totalcash");
+			int price = 0;
 			if(selectedGun == 1){
-				yo = gun1upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Grip",1) - 1];
+				price = gun1upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Grip",1) - 1];
 			}
 			else if(selectedGun == 2){
-				yo = gun2upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Grip",1) - 1];
+				price = gun2upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Grip",1) - 1];
 			}
 			else if (selectedGun == 3) {
-				yo = gun3upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Grip",1) - 1];
+				price = gun3upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Grip",1) - 1];
 			}
-			if (low >= yo) {
-				int temp = PlayerPrefs.GetInt("Gun"+selectedGun +"Grip",1);
-				if(temp <= 3)
+			if (cash >= price) {
+				int level = PlayerPrefs.GetInt("Gun"+selectedGun +"Grip",1);
+				if(level <= 3)
 				{
-					PlayerPrefs.SetInt("Gun"+selectedGun +"Grip",temp+1);
-					if(temp == 3)
+					PlayerPrefs.SetInt("Gun"+selectedGun +"Grip",level+1);
+					if(level == 3)
 						upgradeText.text = "Maxed Out";
 					else 
 						upgradeText.text =getUpgradeText("Grip");
@@ -354,8 +354,8 @@ public class WeaponUpgradeScript : MonoBehaviour {
 						gun3upgradenumber = gun3upgradenumber + 1;
 						PlayerPrefs.SetFloat("Gun3Upgrades",gun3upgradenumber);
 					}
-					low = low - yo;
-					PlayerPrefs.SetInt("totalcash",low);
+					cash = cash - price;
+					PlayerPrefs.SetInt("totalcash",cash);
 				}
 
 				GameObject.Find("UpgradeBtnClickSound").audio.Play();
@@ -375,13 +375,13 @@ public class WeaponUpgradeScript : MonoBehaviour {
 		GameObject.Find("btnClickSound").audio.Play();
 		selectedupgradedbutton = 1;
 		if(selectedGun == 1){
-			upgradeText.text = gun1upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Bullet",1) - 1].ToString()+string.Empty;
+			upgradeText.text = gun1upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Bullet",1) - 1].ToString();
 		}
 		else if(selectedGun == 2){
-			upgradeText.text =gun2upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Bullet",1) - 1].ToString()+string.Empty;
+			upgradeText.text =gun2upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Bullet",1) - 1].ToString();
 		}
 		else if (selectedGun == 3) {
-			upgradeText.text = gun3upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Bullet",1) - 1].ToString()+string.Empty;
+			upgradeText.text = gun3upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Bullet",1) - 1].ToString();
 		}
 	}
 
@@ -389,13 +389,13 @@ public class WeaponUpgradeScript : MonoBehaviour {
 		GameObject.Find("btnClickSound").audio.Play();
 		selectedupgradedbutton = 2;
 		if(selectedGun == 1){
-			upgradeText.text = gun1upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Clip",1) - 1].ToString()+string.Empty;
+			upgradeText.text = gun1upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Clip",1) - 1].ToString();
 		}
 		else if(selectedGun == 2){
-			upgradeText.text =gun2upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Clip",1) - 1].ToString()+string.Empty;
+			upgradeText.text =gun2upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Clip",1) - 1].ToString();
 		}
 		else if (selectedGun == 3) {
-			upgradeText.text = gun3upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Clip",1) - 1].ToString()+string.Empty;
+			upgradeText.text = gun3upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Clip",1) - 1].ToString();
 		}
 	}
 
@@ -403,26 +403,26 @@ public class WeaponUpgradeScript : MonoBehaviour {
 		GameObject.Find("btnClickSound").audio.Play();
 		selectedupgradedbutton = 3;
 		if(selectedGun == 1){
-			upgradeText.text = gun1upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Scope",1) - 1].ToString()+string.Empty;
+			upgradeText.text = gun1upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Scope",1) - 1].ToString();
 		}
 		else if(selectedGun == 2){
-			upgradeText.text =gun2upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Scope",1) - 1].ToString()+string.Empty;
+			upgradeText.text =gun2upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Scope",1) - 1].ToString();
 		}
 		else if (selectedGun == 3) {
-			upgradeText.text = gun3upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Scope",1) - 1].ToString()+string.Empty;
+			upgradeText.text = gun3upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Scope",1) - 1].ToString();
 		}
 	}
 	public void gripbuttonclicked(){
 		GameObject.Find("btnClickSound").audio.Play();
 		selectedupgradedbutton = 4;
 		if(selectedGun == 1){
-			upgradeText.text = gun1upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Grip",1) - 1].ToString()+string.Empty;
+			upgradeText.text = gun1upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Grip",1) - 1].ToString();
 		}
 		else if(selectedGun == 2){
-			upgradeText.text =gun2upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Grip",1) - 1].ToString()+string.Empty;
+			upgradeText.text =gun2upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Grip",1) - 1].ToString();
 		}
 		else if (selectedGun == 3) {
-			upgradeText.text = gun3upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Grip",1) - 1].ToString()+string.Empty;
+			upgradeText.text = gun3upgradeprices[PlayerPrefs.GetInt("Gun"+selectedGun+"Grip",1) - 1].ToString();
 		}
 	}
 }
