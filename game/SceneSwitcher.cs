@@ -19,7 +19,7 @@ public class SceneSwitcher : MonoBehaviour
 		text_rank = GameObject.Find ("text_total_rank").GetComponent<TextMesh>();
 		text_cash.text = GameConstants.totalCash.ToString("n0");
         // The rank label shows "unlockedlevels", which defaults to 1, not GameConstants.rank.
-        text_rank.text = PlayerPrefs.GetInt("unlockedlevels", 1) + (string.Empty);
+        text_rank.text = PlayerPrefs.GetInt("unlockedlevels", 1) + "";
         LoadingBackground.SetActive(false);
         // All screens are hidden first so exactly one is active after Start.
         MainMenuScene.SetActive(false);

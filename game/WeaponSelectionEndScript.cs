@@ -10,9 +10,7 @@ public class WeaponSelectionEndScript : MonoBehaviour {
 	
 	public void BackButtonClicked()
 	{
-		// The search is for NewWeaponSelectionScript. The class it is called through has no effect
-		// on what is found.
-		WeaponSelectionScript.FindObjectOfType<NewWeaponSelectionScript>().WeaponEndFunction();
+		FindObjectOfType<NewWeaponSelectionScript>().WeaponEndFunction();
 		
 	}
 	
